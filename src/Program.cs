@@ -28,7 +28,7 @@ namespace snapIt
             }
             else
             {
-                path = args[0].ToString();
+                path = args[0];
             }
 
             //Create a new bitmap.
